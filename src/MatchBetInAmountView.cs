@@ -1,11 +1,8 @@
 using ChildComponentGetter;
 using UnityEngine;
-using Model;
-using Equalize.Localization;
 using Helpers;
 using System;
-using Core.Localization;
-using Modules.SportRadar;
+using System.Globalization;
 
 /// <summary>
 /// Stake panel for the chosen side; the slider maps to an amount capped by the player's level
@@ -79,12 +76,11 @@ internal class MatchBetInAmountView
 
 
     /// <summary>
-    /// Parses the formatted label text, so group separators from "N0" (for example "1,000") make
-    /// int.Parse fail under the default number style.
+    /// Parses the label text with the culture and group separators it was formatted with ("N0").
     /// </summary>
     public int getBetAmount
     {
-        get { return int.Parse(AmountLabel.text); }
+        get { return int.Parse(AmountLabel.text, NumberStyles.Number, ApplicationModel.CurrentCulture); }
     }
 
     void OnSliderValueChange()

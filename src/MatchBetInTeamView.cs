@@ -1,11 +1,8 @@
 using UnityEngine;
 using ChildComponentGetter;
-using FsmCore.Events;
 using StringExt;
 using Helpers;
-using Model;
 using Shared.SportEvents;
-using Core.Localization;
 
 /// <summary>
 /// Panel for choosing the bet side (home, draw or away) of one match; the draw button is hidden

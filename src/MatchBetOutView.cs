@@ -1,11 +1,6 @@
-using FsmCore.Events;
 using UnityEngine;
 using ChildComponentGetter;
 using StringExt;
-using DG.Tweening;
-using Modules.SportRadar;
-using Model;
-using Core.Localization;
 
 /// <summary>
 /// Shows one placed bet in two layouts (children 0 and 1) with the same data; Select and Deselect

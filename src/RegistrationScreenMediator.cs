@@ -1,4 +1,8 @@
+using System;
 using System.Collections.Generic;
+using BestHTTP.SignalR.Hubs;
+using BestHTTP.SignalR.Messages;
+using LitJson;
 using UnityEngine;
 using strange.extensions.mediation.impl;
 using strange.extensions.pool.api;
@@ -94,6 +98,7 @@ public class RegistrationScreenMediator : Mediator
     bool _wasleaguesLoaded = false;
     int _countOfTeamRequest = 0;
     int _currentAmountOfTeamRequest = 0;
+    List<KeyValuePair<LeagueButtonView, Action>> _leagueButtons = new List<KeyValuePair<LeagueButtonView, Action>>();
     TimeOutForLoader timeoutForLoader;
     float timeOut = 30;
 
@@ -121,6 +126,7 @@ public class RegistrationScreenMediator : Mediator
             SendGALogEventSignal.Dispatch("Social", "Invite_Friends_Screen_Pressed", 1);
 		}
 		View.ShowRegistrationScreen (false);
+        SetupFavoritesSignal.Dispatch(teams.FindAll(t => t.IsSelected));
 	}
 
     void OnInitComplete()
@@ -181,8 +187,100 @@ public class RegistrationScreenMediator : Mediator
             ApplicationModel.IsOddTypeAmerican = false;
 
             View.ShowFirstScreen();
+
+            if (!_wasleaguesLoaded)
+                ServerAzure.GetDefaultLeagues(OnDefaultLeagues);
 		}
 	}
+
+    /// <summary>
+    /// Asks for each league's teams and counts the answers.
+    /// </summary>
+    void OnDefaultLeagues(Hub hub, ClientMessage originalMessage, ResultMessage result)
+    {
+        leagues = JsonMapper.ToObject<List<DefaultLeague>>(JsonMapper.ToJson(result.ReturnValue));
+        teams.Clear();
+        _countOfTeamRequest = leagues.Count;
+        _currentAmountOfTeamRequest = 0;
+        foreach (var league in leagues)
+            ServerAzure.GetLeagueTeams(league.Id, OnLeagueTeams);
+    }
+
+    void OnLeagueTeams(Hub hub, ClientMessage originalMessage, ResultMessage result)
+    {
+        teams.AddRange(JsonMapper.ToObject<List<TeamSearchResult>>(JsonMapper.ToJson(result.ReturnValue)));
+        if (++_currentAmountOfTeamRequest == _countOfTeamRequest)
+            SetupLeagueButtons();
+    }
+
+    /// <summary>
+    /// One pooled button a league, in the order of the default leagues.
+    /// </summary>
+    void SetupLeagueButtons()
+    {
+        foreach (var button in _leagueButtons)
+        {
+            button.Key.ClickSignal.RemoveListener(button.Value);
+            CloseLeague(button.Key);
+            InitScreenLeagueButtonPool.ReturnInstance(button.Key.gameObject);
+        }
+        _leagueButtons.Clear();
+
+        foreach (var league in leagues)
+        {
+            var view = InitScreenLeagueButtonPool.GetInstance().GetComponent<LeagueButtonView>();
+            view.transform.parent = View.LeaguesTable;
+            view.SetupButton(teams.FindAll(t => t.TeamLeague.Id == league.Id));
+            view.SetHeightOfElement(View.TeamItemPrefab.GetComponent<UIWidget>().height);
+            Action click = () => LeagueClick(view);
+            view.ClickSignal.AddListener(click);
+            _leagueButtons.Add(new KeyValuePair<LeagueButtonView, Action>(view, click));
+        }
+        _wasleaguesLoaded = true;
+        RepositionLeagues();
+    }
+
+    /// <summary>
+    /// Opens a closed league with a team item a team, or closes an open one.
+    /// </summary>
+    void LeagueClick(LeagueButtonView league)
+    {
+        if (league.TeamsGrid.childCount > 0)
+        {
+            CloseLeague(league);
+        }
+        else
+        {
+            league.SetArrow(true);
+            foreach (var team in league.TeamsData)
+                league.SetupTeamItem(NGUITools.AddChild(league.TeamsGrid.gameObject, View.TeamItemPrefab), team.TeamResult);
+            league.InitToggles();
+            league.Reposition();
+            league.CalculateSizeOfElements();
+        }
+        RepositionLeagues();
+    }
+
+    void CloseLeague(LeagueButtonView league)
+    {
+        league.SetArrow(false);
+        while (league.TeamsGrid.childCount > 0)
+            NGUITools.Destroy(league.TeamsGrid.GetChild(0));
+    }
+
+    /// <summary>
+    /// Stacks the leagues: an open one by its SizeOfElements, a closed one by its button's height.
+    /// </summary>
+    void RepositionLeagues()
+    {
+        float y = 0;
+        foreach (var button in _leagueButtons)
+        {
+            var league = button.Key;
+            league.transform.localPosition = new Vector3(0, -y, 0);
+            y += league.TeamsGrid.childCount > 0 ? league.SizeOfElements : league.GetComponent<UIWidget>().height;
+        }
+    }
 
     void ShowLoader(string message)
     {

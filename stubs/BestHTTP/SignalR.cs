@@ -1,0 +1,62 @@
+// Stand-in for the BestHTTP SignalR client: a hub call goes to the game server stand-in in this
+// process, and its answer reaches the callback on a later frame.
+using System;
+using BestHTTP.SignalR.Hubs;
+using BestHTTP.SignalR.Messages;
+
+namespace BestHTTP.SignalR
+{
+    public class Connection
+    {
+        internal readonly GameServer.Server server = new GameServer.Server();
+
+        public Connection(Uri uri, params Hub[] hubs)
+        {
+            Uri = uri;
+            foreach (var hub in hubs) hub.connection = this;
+        }
+
+        public Uri Uri { get; private set; }
+
+        public void Open() { }
+    }
+}
+
+namespace BestHTTP.SignalR.Hubs
+{
+    public delegate void OnMethodResultDelegate(Hub hub, ClientMessage originalMessage, ResultMessage result);
+
+    public class Hub
+    {
+        internal Connection connection;
+
+        public Hub(string name) { Name = name; }
+
+        public string Name { get; private set; }
+
+        public bool Call(string method, OnMethodResultDelegate onResult, params object[] args)
+        {
+            var message = new ClientMessage(this, method, args);
+            var result = new ResultMessage { ReturnValue = connection.server.Answer(method, args) };
+            UnityEngine.Engine.Post(() => onResult(this, message, result));
+            return true;
+        }
+    }
+}
+
+namespace BestHTTP.SignalR.Messages
+{
+    public class ClientMessage
+    {
+        public readonly Hub Hub;
+        public readonly string Method;
+        public readonly object[] Args;
+
+        public ClientMessage(Hub hub, string method, object[] args) { Hub = hub; Method = method; Args = args; }
+    }
+
+    public class ResultMessage
+    {
+        public object ReturnValue;
+    }
+}
