@@ -53,8 +53,7 @@ public class MatchesContainerMediator : Mediator
     //Default
     private MainFiltersEnum _currentFilter = MainFiltersEnum.Live;
     /// <summary>
-    /// Holds the last request sent. A response is shown only if this equals a request built from
-    /// the current fields.
+    /// Holds the last request sent. A response is shown only if the request it answers equals this.
     /// </summary>
     private GetMatchesByFilterRequest _request;
 
@@ -197,7 +196,7 @@ public class MatchesContainerMediator : Mediator
         MatchView.ClearMatchesList();
         HideUiLoaderSignal.Dispatch();
 
-        if (IsActualResponse(result.ReturnValue))
+        if (IsActualResponse(originalMessage, result.ReturnValue))
         {
             var matches = ParseData(result.ReturnValue);
             // false sorts before true, so live matches come first, each group by ascending date.
@@ -276,8 +275,10 @@ public class MatchesContainerMediator : Mediator
         return JsonMapper.ToObject<List<MatchModel>>(data);
     }
 
-    private bool IsActualResponse(object data)
+    private bool IsActualResponse(ClientMessage originalMessage, object data)
     {
-        return (data != null) && _request.Equals(CreateRequest());
+        var answered = new GetMatchesByFilterRequest();
+        answered.FromJson((string)originalMessage.Args[0]);
+        return (data != null) && _request.Equals(answered);
     }
 }

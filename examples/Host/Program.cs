@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -9,63 +8,36 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    static GameObject root;
-
     public static void Main()
     {
-        root = Scene.Build();
+        var root = Scene.Build();
         Scene.Run(1f);
         Show(root.transform, "");
 
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
-            var words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0)
-                continue;
-            var argument = words.Length > 1 ? words[1] : null;
-            switch (words[0])
-            {
-                case "quit":
-                    return;
-                case "click":
-                    var clicked = Find(argument);
-                    if (clicked != null)
-                        clicked.gameObject.SendMessage("OnClick");
-                    break;
-                case "slide":
-                    var parts = (argument ?? "").Split(' ');
-                    var slider = parts.Length == 2 ? Find(parts[0]) : null;
-                    if (slider != null)
-                        slider.GetComponent<UISlider>().value = float.Parse(parts[1], CultureInfo.InvariantCulture);
-                    break;
-                case "pause":
-                case "resume":
-                    VirtualStreamController.Instance.OnApplicationPause(words[0] == "pause");
-                    break;
-                case "show":
-                    var shown = argument == null ? root.transform : Find(argument);
-                    if (shown != null)
-                        Show(shown, argument ?? "");
-                    break;
-                default:
-                    Console.WriteLine("commands: click PATH, slide PATH VALUE, pause, resume, show [PATH], quit");
-                    break;
-            }
+            var words = line.Trim().Split(' ');
+            var node = words.Length > 1 ? Scene.Find(root, words[1]) : root.transform;
+            if (node == null)
+                Console.WriteLine("no such path: " + words[1]);
+            else if (words[0] == "click")
+                node.gameObject.SendMessage("OnClick");
+            else if (words[0] == "slide" && words.Length == 3)
+                node.GetComponent<UISlider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
+            else if (words[0] == "pause" || words[0] == "resume")
+                VirtualStreamController.Instance.OnApplicationPause(words[0] == "pause");
+            else if (words[0] == "show")
+                Show(node, words.Length > 1 ? words[1] : "");
+            else
+                Console.WriteLine("commands: click PATH, slide PATH VALUE, pause, resume, show [PATH], quit");
             Scene.Run(1f);
         }
     }
 
-    static Transform Find(string path)
-    {
-        var node = Scene.Find(root, path ?? "");
-        if (node == null)
-            Console.WriteLine("no such path: " + path);
-        return node;
-    }
-
     /// <summary>
-    /// Prints each visible label's path and text and each visible sprite's sprite name.
+    /// Prints each visible label's path and text and each visible sprite's sprite name; a child
+    /// whose name its siblings share is named by its index.
     /// </summary>
     static void Show(Transform node, string path)
     {
@@ -79,9 +51,9 @@ public static class Program
             Console.WriteLine(path + ": [" + sprite.spriteName + "]");
         for (int i = 0; i < node.childCount; i++)
         {
-            var child = node.GetChild(i);
-            var repeated = Enumerable.Range(0, node.childCount).Count(j => node.GetChild(j).gameObject.name == child.gameObject.name) > 1;
-            Show(child, (path.Length > 0 ? path + "/" : "") + (repeated ? i.ToString() : child.gameObject.name));
+            var name = node.GetChild(i).gameObject.name;
+            var shared = node.FindChild(name) != node.GetChild(i) || i + 1 < node.childCount && node.GetChild(i + 1).gameObject.name == name;
+            Show(node.GetChild(i), (path.Length > 0 ? path + "/" : "") + (shared ? i.ToString() : name));
         }
     }
 }

@@ -16,55 +16,54 @@ public static class Scene
         var root = new GameObject("Root");
         root.SetActive(false);
         var game = root.AddComponent<GameRoot>();
-        atlas = Node(null, "Atlas", typeof(UIAtlas)).GetComponent<UIAtlas>();
+        atlas = Add<UIAtlas>(null, "Atlas");
         atlas.spriteNames.AddRange(new[] { "International", "Spain", "England", "Germany", "Italy", "United States", "Sweden", "Netherlands" });
         game.SportButtonPrefab = Prefab("SportButton", p => AsButton(p, ""));
         game.LeagueButtonPrefab = Prefab("LeagueButton", LeagueButton);
 
-        var locker = Node(root, "UILocker", typeof(UILockerView));
-        Label(Node(locker, "Loader"), "Label", "");
+        var locker = Add<UILockerView>(root, "UILocker").gameObject;
+        Labels(Node(locker, "Loader"), "Label");
         var message = Node(locker, "Message");
-        Label(message, "Text", "");
+        Labels(message, "Text");
         Button(message, "Yes", "");
         Button(message, "No", "");
 
-        var filters = Node(root, "Filters", typeof(FiltersView)).GetComponent<FiltersView>();
+        var filters = Add<FiltersView>(root, "Filters");
         filters.SportButtonPrefab = game.SportButtonPrefab;
         filters.Sports = new List<SportModel> { Sport(0, "All Sports"), Sport(1, "Soccer"), Sport(2, "Basketball"), Sport(3, "Tennis") };
-        Button(filters.gameObject, "Live", "Live");
-        Button(filters.gameObject, "Upcoming", "Upcoming");
-        Button(filters.gameObject, "MyBets", "My bets");
-        Node(filters.gameObject, "Sports", typeof(UITable));
+        foreach (var filter in new[] { "Live", "Upcoming", "MyBets" })
+            Button(filters.gameObject, filter, filter);
+        Add<UITable>(filters.gameObject, "Sports");
 
-        var matches = Node(root, "Matches", typeof(MatchesContainerView)).GetComponent<MatchesContainerView>();
-        matches.Scroll = Node(matches.gameObject, "Scroll", typeof(UIScrollView)).GetComponent<UIScrollView>();
-        Node(matches.Scroll.gameObject, "Table", typeof(UITable)).GetComponent<UITable>().padding = new Vector2(0, 2);
-        matches.NoMatchesLabel = Label(matches.gameObject, "NoMatches", "");
+        var matches = Add<MatchesContainerView>(root, "Matches");
+        matches.Scroll = Add<UIScrollView>(matches.gameObject, "Scroll");
+        Add<UITable>(matches.Scroll.gameObject, "Table").padding = new Vector2(0, 2);
+        matches.NoMatchesLabel = Add<UILabel>(matches.gameObject, "NoMatches");
         matches.MatchPrefab = Prefab("MatchRow", MatchRow);
 
-        var stream = Node(root, "Stream", typeof(VirtualStreamController), typeof(UniversalMediaPlayer)).GetComponent<VirtualStreamController>();
-        stream.UniversalMediaPlayer = stream.GetComponent<UniversalMediaPlayer>();
-        stream.UITexture = Node(stream.gameObject, "Texture", typeof(UITexture)).GetComponent<UITexture>();
+        var stream = Add<VirtualStreamController>(root, "Stream");
+        stream.UniversalMediaPlayer = stream.gameObject.AddComponent<UniversalMediaPlayer>();
+        stream.UITexture = Add<UITexture>(stream.gameObject, "Texture");
         stream.MessagePart = Node(stream.gameObject, "Message");
-        stream.MessageLabel = Label(stream.MessagePart, "Label", "");
-        stream.BasketballTexture = Sprite(stream.gameObject, "Basketball", "basketball_picture").gameObject;
-        stream.SoccerTexture = Sprite(stream.gameObject, "Soccer", "soccer_picture").gameObject;
-        stream.TennisTexture = Sprite(stream.gameObject, "Tennis", "tennis_picture").gameObject;
-        stream.Loader = Sprite(stream.gameObject, "Loader", "loader").gameObject;
+        stream.MessageLabel = Add<UILabel>(stream.MessagePart, "Label");
+        stream.BasketballTexture = Sprite(stream.gameObject, "Basketball", "basketball_picture");
+        stream.SoccerTexture = Sprite(stream.gameObject, "Soccer", "soccer_picture");
+        stream.TennisTexture = Sprite(stream.gameObject, "Tennis", "tennis_picture");
+        stream.Loader = Sprite(stream.gameObject, "Loader", "loader");
         foreach (var hidden in new[] { stream.MessagePart, stream.BasketballTexture, stream.SoccerTexture, stream.TennisTexture, stream.Loader })
             hidden.SetActive(false);
 
-        var registration = Node(root, "RegistrationScreen", typeof(RegistrationScreenView)).GetComponent<RegistrationScreenView>();
+        var registration = Add<RegistrationScreenView>(root, "RegistrationScreen");
         var screens = Node(registration.gameObject, "Screens");
         var login = Node(screens, "Login");
         Button(login, "Facebook", "Log in with Facebook");
         Button(login, "Guest", "Play as guest");
         Node(login, "Leagues");
-        Label(Node(screens, "Friends"), "Label", "Invite your friends");
+        Button(Node(screens, "Friends"), "Invite", "Invite friends");
         Button(registration.gameObject, "Close", "X");
         registration.TeamItemPrefab = Prefab("TeamItem", TeamItem);
-        registration.tapjoyItem = Node(root, "Tapjoy", typeof(TapjoyItem)).GetComponent<TapjoyItem>();
-        Label(registration.tapjoyItem.gameObject, "Label", "Tapjoy offer");
+        registration.tapjoyItem = Add<TapjoyItem>(root, "Tapjoy");
+        Add<UILabel>(registration.tapjoyItem.gameObject, "Label").text = "Tapjoy offer";
         registration.tapjoyItem.gameObject.SetActive(false);
 
         root.SetActive(true);
@@ -99,25 +98,23 @@ public static class Scene
     static void MatchRow(GameObject row)
     {
         row.AddComponent<MatchView>();
-        AsButton(row, null);
-        row.AddComponent<UIWidget>().height = 120;
+        AsButton(row, null).AddComponent<UIWidget>().height = 120;
 
         var team = Node(row, "BetInTeam");
         foreach (var side in new[] { "Home", "Away" })
         {
             var button = Button(team, side, null);
-            Flag(button, "Flag");
-            Label(button, "Name", "");
-            Label(button, "Odd", "");
+            Flag(button);
+            Labels(button, "Name", "Odd");
             Node(button, "Active");
-            Label(button, side + "Name", "");
+            Labels(button, side + "Name");
         }
         var draw = Button(team, "Draw", null);
-        Label(draw, "Odd", "");
+        Labels(draw, "Odd");
         Sprite(draw, "Name", "draw");
         Node(draw, "Active");
-        Label(team, "MarketName", "1X2");
-        Label(Button(team, "Confirm", null), "Arrow", ">");
+        Add<UILabel>(team, "MarketName").text = "1X2";
+        Add<UILabel>(Button(team, "Confirm", null), "Arrow").text = ">";
         Node(team, "Line");
         Node(team, "Lines");
 
@@ -125,28 +122,23 @@ public static class Scene
         Button(Node(amount, "ChooseAmount"), "ConfirmButton", "Choose stake");
         var stake = Node(amount, "Amount");
         var chosen = Node(stake, "Team");
-        Flag(chosen, "Flag");
-        Label(chosen, "Odd", "");
-        Label(chosen, "Name", "");
+        Flag(chosen);
+        Labels(chosen, "Odd", "Name");
         var slider = Node(stake, "AmountSlider");
-        Label(slider, "Amount", "0");
-        Node(slider, "Slider", typeof(UISlider));
+        Labels(slider, "Amount");
+        Add<UISlider>(slider, "Slider");
         Button(stake, "Confirm", "Place bet");
-        Label(stake, "ChooseLabel", "Choose your stake");
-        Label(stake, "DrawText", "");
+        Add<UILabel>(stake, "ChooseLabel").text = "Choose your stake";
+        Labels(stake, "DrawText");
 
         var betOut = Node(row, "BetOut");
         foreach (var layout in new[] { "Default", "Selected" })
         {
             var panel = Node(betOut, layout);
-            Flag(panel, "Flag");
-            Label(panel, "TeamName", "");
-            var odds = Node(panel, "Odds");
-            Label(odds, "CurrOdd", "");
-            Label(odds, "OrigOdd", "");
-            var info = Node(panel, "BetInfo");
-            Label(info, "StakeValue", "");
-            Label(info, "ToWinValue", "");
+            Flag(panel);
+            Labels(panel, "TeamName");
+            Labels(Node(panel, "Odds"), "CurrOdd", "OrigOdd");
+            Labels(Node(panel, "BetInfo"), "StakeValue", "ToWinValue");
             Button(panel, "BetIn", "Bet");
         }
     }
@@ -154,18 +146,17 @@ public static class Scene
     static void LeagueButton(GameObject button)
     {
         button.AddComponent<LeagueButtonView>();
-        AsButton(button, "");
-        button.AddComponent<UIWidget>().height = 60;
-        Label(button, "Arrow", ">");
+        AsButton(button, "").AddComponent<UIWidget>().height = 60;
+        Add<UILabel>(button, "Arrow").text = ">";
         Sprite(button, "Icon", "");
-        Node(button, "Grid", typeof(UITable)).GetComponent<UITable>().padding = new Vector2(0, 5);
+        Add<UITable>(button, "Grid").padding = new Vector2(0, 5);
     }
 
     static void TeamItem(GameObject item)
     {
         item.AddComponent<UIToggle>();
         item.AddComponent<UIWidget>().height = 40;
-        Label(item, "Label", "");
+        Labels(item, "Label");
     }
 
     static GameObject Prefab(string name, Action<GameObject> build)
@@ -176,33 +167,35 @@ public static class Scene
         return prefab;
     }
 
-    static GameObject Node(GameObject parent, string name, params Type[] components)
+    static GameObject Node(GameObject parent, string name)
     {
         var node = new GameObject(name);
         if (parent != null)
             node.transform.parent = parent.transform;
-        foreach (var type in components)
-            node.AddComponent(type);
         return node;
     }
 
-    static UILabel Label(GameObject parent, string name, string text)
+    static T Add<T>(GameObject parent, string name) where T : Component
     {
-        var label = Node(parent, name, typeof(UILabel)).GetComponent<UILabel>();
-        label.text = text;
-        return label;
+        return Node(parent, name).AddComponent<T>();
     }
 
-    static UISprite Sprite(GameObject parent, string name, string spriteName)
+    static void Labels(GameObject parent, params string[] names)
     {
-        var sprite = Node(parent, name, typeof(UISprite)).GetComponent<UISprite>();
+        foreach (var name in names)
+            Add<UILabel>(parent, name);
+    }
+
+    static GameObject Sprite(GameObject parent, string name, string spriteName)
+    {
+        var sprite = Add<UISprite>(parent, name);
         sprite.spriteName = spriteName;
-        return sprite;
+        return sprite.gameObject;
     }
 
-    static void Flag(GameObject parent, string name)
+    static void Flag(GameObject parent)
     {
-        Sprite(parent, name, "International").atlas = atlas;
+        Sprite(parent, "Flag", "International").GetComponent<UISprite>().atlas = atlas;
     }
 
     static GameObject Button(GameObject parent, string name, string text)
@@ -215,7 +208,7 @@ public static class Scene
         node.AddComponent<BoxCollider>();
         node.AddComponent<UIButton>();
         if (text != null)
-            Label(node, "Label", text);
+            Add<UILabel>(node, "Label").text = text;
         return node;
     }
 

@@ -12,16 +12,14 @@ namespace UnityEngine
     public static class Engine
     {
         public const float deltaTime = 0.05f;
+        const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        static List<KeyValuePair<MonoBehaviour, IEnumerator>> nextFrame = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
-        static List<KeyValuePair<MonoBehaviour, IEnumerator>> endOfFrame = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
-        static readonly List<Tuple<MonoBehaviour, string, float>> invokes = new List<Tuple<MonoBehaviour, string, float>>();
-        static List<Action> posted = new List<Action>();
-
-        public static float time { get; private set; }
+        static readonly List<Tuple<float, Action>> invokes = new List<Tuple<float, Action>>();
+        static List<Action> nextFrame = new List<Action>(), endOfFrame = new List<Action>();
+        static float time;
 
         /// <summary>
-        /// Starts anew: destroys every live object and forgets the frames, the posts and the prefs.
+        /// Starts anew: destroys every live object and forgets the frames and the prefs.
         /// </summary>
         public static void Reset()
         {
@@ -30,64 +28,56 @@ namespace UnityEngine
             nextFrame.Clear();
             endOfFrame.Clear();
             invokes.Clear();
-            posted.Clear();
             PlayerPrefs.values.Clear();
-            time = 0;
         }
 
         public static void RunFrame()
         {
             time += deltaTime;
-            foreach (var action in Take(ref posted)) action();
-            foreach (var behaviour in Live())
+            behaviours.RemoveAll(b => b.destroyed);
+            foreach (var behaviour in behaviours.ToList())
                 if (!behaviour.started && Running(behaviour))
                 {
                     behaviour.started = true;
                     Call(behaviour, "Start");
                 }
-            foreach (var behaviour in Live())
+            foreach (var behaviour in behaviours.ToList())
                 if (behaviour.started && Running(behaviour)) Call(behaviour, "Update");
-            foreach (var routine in Take(ref nextFrame)) Resume(routine.Key, routine.Value);
-            foreach (var due in invokes.Where(i => i.Item3 <= time + 0.001f).ToList())
+            foreach (var action in Take(ref nextFrame)) action();
+            foreach (var due in invokes.Where(i => i.Item1 <= time + 0.001f).ToList())
             {
                 invokes.Remove(due);
-                if (!due.Item1.destroyed) Call(due.Item1, due.Item2);
+                due.Item2();
             }
-            foreach (var routine in Take(ref endOfFrame)) Resume(routine.Key, routine.Value);
+            foreach (var action in Take(ref endOfFrame)) action();
         }
 
         /// <summary>
-        /// Runs the action at the start of the next frame.
+        /// Runs the action on the next frame, after the Updates.
         /// </summary>
-        internal static void Post(Action action) { posted.Add(action); }
+        internal static void Post(Action action) { nextFrame.Add(action); }
 
-        static List<T> Take<T>(ref List<T> list)
+        static List<Action> Take(ref List<Action> list)
         {
             var taken = list;
-            list = new List<T>();
+            list = new List<Action>();
             return taken;
-        }
-
-        static List<MonoBehaviour> Live()
-        {
-            behaviours.RemoveAll(b => b.destroyed);
-            return behaviours.ToList();
         }
 
         static bool Running(MonoBehaviour behaviour)
         {
-            return !behaviour.destroyed && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
+            return behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
 
         internal static void Resume(MonoBehaviour owner, IEnumerator routine)
         {
             if (owner.destroyed || !routine.MoveNext()) return;
-            (routine.Current is WaitForEndOfFrame ? endOfFrame : nextFrame).Add(new KeyValuePair<MonoBehaviour, IEnumerator>(owner, routine));
+            (routine.Current is WaitForEndOfFrame ? endOfFrame : nextFrame).Add(() => Resume(owner, routine));
         }
 
         internal static void Invoke(MonoBehaviour owner, string methodName, float delay)
         {
-            invokes.Add(Tuple.Create(owner, methodName, time + delay));
+            invokes.Add(Tuple.Create(time + delay, (Action)(() => { if (!owner.destroyed) Call(owner, methodName); })));
         }
 
         /// <summary>
@@ -97,7 +87,7 @@ namespace UnityEngine
         {
             for (var type = behaviour.GetType(); type != null; type = type.BaseType)
             {
-                var method = type.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                var method = type.GetMethod(methodName, Declared, null, Type.EmptyTypes, null);
                 if (method == null) continue;
                 try { method.Invoke(behaviour, null); }
                 catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
@@ -110,9 +100,8 @@ namespace UnityEngine
         /// </summary>
         internal static void Awaken(GameObject go)
         {
-            foreach (var behaviour in go.components.OfType<MonoBehaviour>().ToList())
+            foreach (var behaviour in go.components.OfType<MonoBehaviour>().Where(b => !b.awoken).ToList())
             {
-                if (behaviour.awoken || behaviour.destroyed) continue;
                 behaviour.awoken = true;
                 behaviours.Add(behaviour);
                 Call(behaviour, "Awake");
@@ -121,16 +110,8 @@ namespace UnityEngine
                 if (child.gameObject.active) Awaken(child.gameObject);
         }
 
-        internal static void Destroy(Object obj)
+        internal static void Destroy(GameObject go)
         {
-            var component = obj as Component;
-            if (component != null && !(component is Transform))
-            {
-                component.go.components.Remove(component);
-                Dispose(component);
-                return;
-            }
-            var go = component != null ? component.gameObject : (GameObject)obj;
             if (go.destroyed) return;
             if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
             DestroyTree(go);
@@ -139,15 +120,13 @@ namespace UnityEngine
         static void DestroyTree(GameObject go)
         {
             go.destroyed = true;
-            foreach (var component in go.components.ToList()) Dispose(component);
+            foreach (var component in go.components)
+            {
+                component.destroyed = true;
+                var behaviour = component as MonoBehaviour;
+                if (!ReferenceEquals(behaviour, null) && behaviour.awoken) Call(behaviour, "OnDestroy");
+            }
             foreach (var child in go.transform.children.ToList()) DestroyTree(child.gameObject);
-        }
-
-        static void Dispose(Component component)
-        {
-            component.destroyed = true;
-            var behaviour = component as MonoBehaviour;
-            if (behaviour != null && behaviour.awoken) Call(behaviour, "OnDestroy");
         }
 
         /// <summary>
@@ -158,8 +137,15 @@ namespace UnityEngine
         {
             var copies = new Dictionary<Object, Object>();
             var copy = Clone(original, copies);
-            foreach (var pair in copies)
-                if (pair.Key is Component) CopyFields(pair.Key, pair.Value, copies);
+            foreach (var pair in copies.Where(p => p.Key is Component))
+                for (var type = pair.Key.GetType(); type != typeof(Component); type = type.BaseType)
+                    foreach (var field in type.GetFields(Declared).Where(f => !f.IsNotSerialized && !f.IsInitOnly))
+                    {
+                        var value = field.GetValue(pair.Key);
+                        Object mapped;
+                        if (field.FieldType.IsValueType || value is string) field.SetValue(pair.Value, value);
+                        else if (value is Object) field.SetValue(pair.Value, copies.TryGetValue((Object)value, out mapped) ? mapped : value);
+                    }
             copy.active = true;
             Awaken(copy);
             return copy;
@@ -167,36 +153,15 @@ namespace UnityEngine
 
         static GameObject Clone(GameObject original, Dictionary<Object, Object> copies)
         {
-            var copy = new GameObject(original.name) { active = original.active };
+            var copy = new GameObject(original.name) { active = false };
             copies[original] = copy;
             copies[original.transform] = copy.transform;
             foreach (var component in original.components.Where(c => !(c is Transform)))
-            {
-                var added = (Component)Activator.CreateInstance(component.GetType());
-                added.go = copy;
-                copy.components.Add(added);
-                copies[component] = added;
-            }
+                copies[component] = copy.AddComponent(component.GetType());
             foreach (var child in original.transform.children)
-            {
-                var childCopy = Clone(child.gameObject, copies).transform;
-                childCopy._parent = copy.transform;
-                copy.transform.children.Add(childCopy);
-            }
+                Clone(child.gameObject, copies).transform.parent = copy.transform;
+            copy.active = original.active;
             return copy;
-        }
-
-        static void CopyFields(Object original, Object copy, Dictionary<Object, Object> copies)
-        {
-            for (var type = original.GetType(); type != typeof(Component); type = type.BaseType)
-                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (field.IsNotSerialized || field.IsInitOnly) continue;
-                    var value = field.GetValue(original);
-                    Object mapped;
-                    if (field.FieldType.IsValueType || value is string) field.SetValue(copy, value);
-                    else if (value is Object) field.SetValue(copy, copies.TryGetValue((Object)value, out mapped) ? mapped : value);
-                }
         }
     }
 }

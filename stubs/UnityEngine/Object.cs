@@ -23,7 +23,7 @@ namespace UnityEngine
 
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public static void Destroy(Object obj) { Engine.Destroy(obj); }
+        public static void Destroy(Object obj) { Engine.Destroy((GameObject)obj); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)(Object)Engine.Instantiate((GameObject)(Object)original); }
     }
