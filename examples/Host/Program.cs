@@ -26,7 +26,10 @@ public static class Program
             else if (words[0] == "slide" && words.Length == 3)
                 node.GetComponent<UISlider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
             else if (words[0] == "pause" || words[0] == "resume")
+            {
                 VirtualStreamController.Instance.OnApplicationPause(words[0] == "pause");
+                Console.WriteLine("playing: " + VirtualStreamController.Instance.UniversalMediaPlayer.IsPlaying);
+            }
             else if (words[0] == "show")
                 Show(node, words.Length > 1 ? words[1] : "");
             else
@@ -36,7 +39,7 @@ public static class Program
     }
 
     /// <summary>
-    /// Prints each visible label's path and text and each visible sprite's sprite name; a child
+    /// Prints each visible label's path and text, sprite's sprite name and toggle's state; a child
     /// whose name its siblings share is named by its index.
     /// </summary>
     static void Show(Transform node, string path)
@@ -49,6 +52,9 @@ public static class Program
         var sprite = node.GetComponent<UISprite>();
         if (sprite != null && sprite.enabled)
             Console.WriteLine(path + ": [" + sprite.spriteName + "]");
+        var toggle = node.GetComponent<UIToggle>();
+        if (toggle != null)
+            Console.WriteLine(path + ": " + (toggle.value ? "on" : "off"));
         for (int i = 0; i < node.childCount; i++)
         {
             var name = node.GetChild(i).gameObject.name;

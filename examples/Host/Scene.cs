@@ -43,6 +43,7 @@ public static class Scene
 
         var stream = Add<VirtualStreamController>(root, "Stream");
         stream.UniversalMediaPlayer = stream.gameObject.AddComponent<UniversalMediaPlayer>();
+        stream.gameObject.AddComponent<StreamSwitcher>();
         stream.UITexture = Add<UITexture>(stream.gameObject, "Texture");
         stream.MessagePart = Node(stream.gameObject, "Message");
         stream.MessageLabel = Add<UILabel>(stream.MessagePart, "Label");

@@ -66,7 +66,7 @@ namespace UnityEngine
 
         static bool Running(MonoBehaviour behaviour)
         {
-            return behaviour.enabled && behaviour.gameObject.activeInHierarchy;
+            return !behaviour.destroyed && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
 
         internal static void Resume(MonoBehaviour owner, IEnumerator routine)
