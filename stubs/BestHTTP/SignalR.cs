@@ -12,11 +12,8 @@ namespace BestHTTP.SignalR
 
         public Connection(Uri uri, params Hub[] hubs)
         {
-            Uri = uri;
             foreach (var hub in hubs) hub.connection = this;
         }
-
-        public Uri Uri { get; private set; }
 
         public void Open() { }
     }
@@ -30,13 +27,11 @@ namespace BestHTTP.SignalR.Hubs
     {
         internal Connection connection;
 
-        public Hub(string name) { Name = name; }
-
-        public string Name { get; private set; }
+        public Hub(string name) { }
 
         public bool Call(string method, OnMethodResultDelegate onResult, params object[] args)
         {
-            var message = new ClientMessage(this, method, args);
+            var message = new ClientMessage(args);
             var result = new ResultMessage { ReturnValue = connection.server.Answer(method, args) };
             UnityEngine.Engine.Post(() => onResult(this, message, result));
             return true;
@@ -48,11 +43,9 @@ namespace BestHTTP.SignalR.Messages
 {
     public class ClientMessage
     {
-        public readonly Hub Hub;
-        public readonly string Method;
         public readonly object[] Args;
 
-        public ClientMessage(Hub hub, string method, object[] args) { Hub = hub; Method = method; Args = args; }
+        public ClientMessage(object[] args) { Args = args; }
     }
 
     public class ResultMessage
