@@ -247,6 +247,13 @@ internal class MatchBetInTeamView
         awayActive.SetActive(false);
         homeActive.SetActive(false);
 
+        AwayNameLabel2.transform.localScale = Vector3.one;
+        AwayTeamOddLabel.transform.localScale = Vector3.one;
+        HomeNameLabel2.transform.localScale = Vector3.one;
+        HomeTeamOddLabel.transform.localScale = Vector3.one;
+        DrawTeamButton.transform.localScale = Vector3.one;
+        DrawTeamButton.transform.localPosition = drawPosition;
+
         ConfirmButton.isEnabled = false;
         ConfirmButtonArrow.alpha = 0.15f;
     }

@@ -190,8 +190,10 @@ public class MatchesContainerMediator : Mediator
 
     private void GetMatchesCallback(Hub hub, ClientMessage originalMessage, ResultMessage result)
     {
-        // This runs before the staleness check, so even a discarded response clears the list and
-        // hides the loader.
+        // An answer to an older request is dropped before it clears the list or hides the loader;
+        // a null answer still does both.
+        if (result.ReturnValue != null && !IsActualResponse(originalMessage, result.ReturnValue))
+            return;
         View.ClearMatches();
         MatchView.ClearMatchesList();
         HideUiLoaderSignal.Dispatch();
@@ -218,9 +220,8 @@ public class MatchesContainerMediator : Mediator
                 matches = myBets;
             }
 
-            // The count includes Ended matches, which are skipped below. A list of only ended
-            // matches shows no rows and no label.
-            if (matches.Count > 0)
+            // Ended matches are skipped below, so a list of only those shows the no-matches label.
+            if (matches.Any(m => m.Status != MatchStatusEnum.Ended))
             {
                 View.SetNoMatchesLabel(string.Empty);
                 foreach (var match in matches)
@@ -279,6 +280,6 @@ public class MatchesContainerMediator : Mediator
     {
         var answered = new GetMatchesByFilterRequest();
         answered.FromJson((string)originalMessage.Args[0]);
-        return (data != null) && _request.Equals(answered);
+        return (data != null) && answered.Equals(_request);
     }
 }

@@ -49,7 +49,7 @@ public class MatchesContainerView : View
 
     /// <summary>
     /// The row's mediator can appear after the row is created, so this waits a frame and then polls
-    /// for it. It stops early if ClearMatches destroyed the row before the end of the frame.
+    /// for it. It stops early if ClearMatches destroyed the row meanwhile.
     /// </summary>
     private IEnumerator SetMatchData(GameObject match, MatchModel matchModel)
     {
@@ -62,6 +62,7 @@ public class MatchesContainerView : View
 
         while (matchMediator == null)
         {
+            if (match == null) yield break;
             matchMediator = match.GetComponent<MatchMediator>();
             yield return null;
         }

@@ -1,5 +1,6 @@
 using System.Linq;
 using Assets.Scripts.IOC.Signal;
+using BestHTTP.SignalR.Hubs;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +48,18 @@ public class MatchListTests : SceneTest
         Assert.Equal(1, filled);
         Assert.Equal(new[] { "Boston Celtics", "Real Madrid CF" }, HomeNames());
         Assert.False(Visible("UILocker/Loader"));
+
+        // An older request's answer arriving after the newer one leaves the list as it is.
+        var mediator = Find("Matches").GetComponent<MatchesContainerMediator>();
+        Get<ServerAzure>().GetMatchesByFilter(new GetMatchesByFilterRequest(), (OnMethodResultDelegate)System.Delegate.CreateDelegate(typeof(OnMethodResultDelegate), mediator, "GetMatchesCallback"));
+        Scene.Run(1);
+        Assert.Equal(2, Find(Table).childCount);
+
+        // An answer pending at login is dropped.
+        Get<MainFilterClickedSignal>().Dispatch(MainFiltersEnum.Upcoming);
+        Get<LogInLogOutHandlerSignal>().Dispatch("Guest");
+        Scene.Run(1);
+        Assert.Equal(0, Find(Table).childCount);
     }
 
     [Fact]
