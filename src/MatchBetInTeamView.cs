@@ -31,8 +31,8 @@ internal class MatchBetInTeamView
     private UILabel AwayTeamOddLabel;
 
     // Live Detailed Label
-    private UILabel HomeNameLabel2;
-    private UILabel AwayNameLabel2;
+    private UILabel HomeFullNameLabel;
+    private UILabel AwayFullNameLabel;
 
     private UILabel ConfirmButtonArrow;
 
@@ -108,8 +108,8 @@ internal class MatchBetInTeamView
 
         awayActive = AwayTeamButton.transform.FindChild("Active").gameObject;
 
-        HomeNameLabel2 = HomeTeamButton.GetComponentFromChild<UILabel>("HomeName");
-        AwayNameLabel2 = AwayTeamButton.GetComponentFromChild<UILabel>("AwayName");
+        HomeFullNameLabel = HomeTeamButton.GetComponentFromChild<UILabel>("HomeName");
+        AwayFullNameLabel = AwayTeamButton.GetComponentFromChild<UILabel>("AwayName");
 
         line = panel.FindChild("Line").gameObject;
         lines = panel.FindChild("Lines").gameObject;
@@ -133,11 +133,11 @@ internal class MatchBetInTeamView
         DrawTeamOddLabel.text = drawOdd;
 
         HomeTeamNameLabel.text = homeName.GetAbbreviation();
-        HomeNameLabel2.text = homeName;
+        HomeFullNameLabel.text = homeName;
         HomeTeamOddLabel.text = homeOdd;
 
         AwayTeamNameLabel.text = awayName.GetAbbreviation();
-        AwayNameLabel2.text = awayName;
+        AwayFullNameLabel.text = awayName;
         AwayTeamOddLabel.text = awayOdd;
 
         // Parsed before the basketball override, so origDrawOdd keeps the feed's draw odd even
@@ -173,9 +173,9 @@ internal class MatchBetInTeamView
             awayActive.SetActive(false);
             homeActive.SetActive(false);
 
-            AwayNameLabel2.transform.localScale = Vector3.one;
+            AwayFullNameLabel.transform.localScale = Vector3.one;
             AwayTeamOddLabel.transform.localScale = Vector3.one;
-            HomeNameLabel2.transform.localScale = Vector3.one;
+            HomeFullNameLabel.transform.localScale = Vector3.one;
             HomeTeamOddLabel.transform.localScale = Vector3.one;
 
             // Picking draw restores the draw button's full size and its resting position, undoing
@@ -194,9 +194,9 @@ internal class MatchBetInTeamView
 
             // The chosen side's name grows to 1.2x and its odd to 1.3x while the other side
             // returns to 1x.
-            AwayNameLabel2.transform.localScale = 1.2f * Vector3.one;
+            AwayFullNameLabel.transform.localScale = 1.2f * Vector3.one;
             AwayTeamOddLabel.transform.localScale = 1.3f * Vector3.one;
-            HomeNameLabel2.transform.localScale = Vector3.one;
+            HomeFullNameLabel.transform.localScale = Vector3.one;
             HomeTeamOddLabel.transform.localScale = Vector3.one;
 
             DrawTeamButton.transform.localScale = 0.8f * Vector3.one;
@@ -211,9 +211,9 @@ internal class MatchBetInTeamView
             awayActive.SetActive(false);
             homeActive.SetActive(true);
 
-            HomeNameLabel2.transform.localScale = 1.2f * Vector3.one;
+            HomeFullNameLabel.transform.localScale = 1.2f * Vector3.one;
             HomeTeamOddLabel.transform.localScale = 1.3f * Vector3.one;
-            AwayNameLabel2.transform.localScale = Vector3.one;
+            AwayFullNameLabel.transform.localScale = Vector3.one;
             AwayTeamOddLabel.transform.localScale = Vector3.one;
 
             DrawTeamButton.transform.localScale = 0.8f * Vector3.one;
@@ -247,9 +247,9 @@ internal class MatchBetInTeamView
         awayActive.SetActive(false);
         homeActive.SetActive(false);
 
-        AwayNameLabel2.transform.localScale = Vector3.one;
+        AwayFullNameLabel.transform.localScale = Vector3.one;
         AwayTeamOddLabel.transform.localScale = Vector3.one;
-        HomeNameLabel2.transform.localScale = Vector3.one;
+        HomeFullNameLabel.transform.localScale = Vector3.one;
         HomeTeamOddLabel.transform.localScale = Vector3.one;
         DrawTeamButton.transform.localScale = Vector3.one;
         DrawTeamButton.transform.localPosition = drawPosition;
@@ -264,7 +264,7 @@ internal class MatchBetInTeamView
     internal void UpdateOddsType()
     {
         DrawTeamOddLabel.text = ApplicationModel.GetOdds(origDrawOdd);
-        HomeTeamOddLabel.text = ApplicationModel.GetOdds(origHomeOdd); ;
-        AwayTeamOddLabel.text = ApplicationModel.GetOdds(origAwayOdd); ;
+        HomeTeamOddLabel.text = ApplicationModel.GetOdds(origHomeOdd);
+        AwayTeamOddLabel.text = ApplicationModel.GetOdds(origAwayOdd);
     }
 }
