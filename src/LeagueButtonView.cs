@@ -51,13 +51,11 @@ public class LeagueButtonView : View
 
     void Awake()
     {
-        Transform parent = transform;
-
         _button = GetComponent<UIButton>();        
-        _label = parent.FindChild("Label").GetComponent<UILabel>();
-        _arrow = parent.FindChild("Arrow").GetComponent<UILabel>();
-        _icon = parent.FindChild("Icon").GetComponent<UISprite>();
-        _grid = parent.FindChild("Grid").GetComponent<UITable>();
+        _label = transform.FindChild("Label").GetComponent<UILabel>();
+        _arrow = transform.FindChild("Arrow").GetComponent<UILabel>();
+        _icon = transform.FindChild("Icon").GetComponent<UISprite>();
+        _grid = transform.FindChild("Grid").GetComponent<UITable>();
         EventDelegate.Add(_button.onClick, () => ClickSignal.Dispatch());
     }
 
@@ -75,8 +73,7 @@ public class LeagueButtonView : View
     {
         // Copies the list so later changes to the caller's list do not alter the teams this button
         // shows; the list must not be empty, since element 0 supplies the icon and label.
-        TeamSearchResult[] temp = teams.ToArray();
-        TeamsData = new List<TeamSearchResult>(temp);
+        TeamsData = new List<TeamSearchResult>(teams);
 
         // The sprite name is built from the sport id with a "_sport" suffix, so an atlas sprite
         // with that exact name is needed.
